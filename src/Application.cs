@@ -13,7 +13,7 @@ namespace NI_DDC_NET_DLL
     /// the native function for its own kind of object using its own handle, so shared logic here
     /// works unchanged on all three levels.
     /// </summary>
-    public abstract class NI_DDCProperties
+    public abstract partial class NI_DDCProperties
     {
         /// <summary>
         /// The native calls return an int error code where zero means success; these methods pass
@@ -417,7 +417,7 @@ namespace NI_DDC_NET_DLL
     /// <summary>
     /// One group in a file, holding its channels in the list built elsewhere.
     /// </summary>
-    public class NI_DDCChannelGroup : NI_DDCProperties
+    public partial class NI_DDCChannelGroup : NI_DDCProperties
     {
         internal List<NI_DDCChannel> m_Channels;
         internal unsafe int* m_Handle;
@@ -755,31 +755,31 @@ namespace NI_DDC_NET_DLL
         /// </summary>
         public static uint GetLastYear()
         {
-            return Module1.g_LastYear;
+            return Module1.g_TimestampYear;
         }
         public static uint GetLastMonth()
         {
-            return Module1.g_LastMonth;
+            return Module1.g_TimestampMonth;
         }
         public static uint GetLastDay()
         {
-            return Module1.g_LastDay;
+            return Module1.g_TimestampDay;
         }
         public static uint GetLastHour()
         {
-            return Module1.g_LastHour;
+            return Module1.g_TimestampHour;
         }
         public static uint GetLastMinute()
         {
-            return Module1.g_LastMinute;
+            return Module1.g_TimestampMinute;
         }
         public static uint GetLastSecond()
         {
-            return Module1.g_LastSecond;
+            return Module1.g_TimestampSecond;
         }
         public static double GetLastMilliSecond()
         {
-            return Module1.g_LastMilliSecond;
+            return Module1.g_TimestampMilliSecond;
         }
     }
 }

@@ -1,0 +1,320 @@
+/* Stand-in for the native nilibddc library, written from this project's calls (src/Module1.cs), and
+ * holding only the functions that Module1 imports. It is not the real library: it keeps files, channel
+ * groups, channels, their properties and values in memory, and saves and reopens them in a plain format
+ * of its own (not the real library's file formats). The build compiles it with gcc into libnilibddc.so
+ * (stubs/nilibddc.targets); the real library, where present, takes its place unchanged. */
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+enum { T_U8 = 5, T_I16 = 2, T_I32 = 3, T_F32 = 9, T_F64 = 10, T_STR = 23, T_TS = 30 };
+enum { E_ARG = -6202, E_BADFILE = -6206, E_BADGROUP = -6207, E_BADCHAN = -6208, E_NOFILE = -6209,
+       E_READONLY = -6210, E_STORAGE = -6211, E_EXISTS = -6212, E_NOPROP = -6213, E_SAVE = -6218,
+       E_DUPCHAN = -6221, E_TYPE = -6222, E_PROPTYPE = -6227, E_CHANTYPE = -6228 };
+enum { K_FILE, K_GROUP, K_CHAN };
+static const int bad_handle[] = { E_BADFILE, E_BADGROUP, E_BADCHAN };
+static const char MAGIC[] = "nilibddc stand-in file 1\n";
+
+typedef struct { unsigned y, mo, d, h, mi, s; double ms; } ts_t;
+typedef struct { char *name, *str; int type; union { double f64; float f32; short i16; int i32; unsigned char u8; ts_t ts; } v; } prop_t;
+/* Properties, in the order they were made; the first member of a file, a group and a channel alike. */
+typedef struct { prop_t *p; size_t n; } props_t;
+typedef struct { props_t props; int type; size_t count; unsigned char *data; } chan_t;
+typedef struct { props_t props; chan_t **ch; size_t n; } group_t;
+typedef struct { props_t props; group_t **g; size_t n; char *path; int readOnly; } file_t;
+
+static size_t esize(int type)
+{
+    switch (type) {
+    case T_U8: return 1;
+    case T_I16: return 2;
+    case T_I32: case T_F32: return 4;
+    case T_F64: return 8;
+    case T_TS: return sizeof(ts_t);
+    }
+    return 0;
+}
+
+/* The handles in use, so that one closed or never made is refused. */
+static struct { void *p; int kind; } *live;
+static size_t nlive;
+static void *track(void *p, int kind)
+{
+    live = realloc(live, (nlive + 1) * sizeof *live);
+    live[nlive].p = p;
+    live[nlive++].kind = kind;
+    return p;
+}
+static void untrack(void *p)
+{
+    for (size_t i = 0; i < nlive; i++)
+        if (live[i].p == p) { live[i] = live[--nlive]; return; }
+}
+static int alive(void *p, int kind)
+{
+    for (size_t i = 0; i < nlive; i++)
+        if (live[i].p == p && live[i].kind == kind) return 1;
+    return 0;
+}
+#define CHECK(h, kind) if (!alive(h, kind)) return bad_handle[kind]
+
+static void *append(void *array, size_t *n, void *item)
+{
+    void **a = realloc(array, (*n + 1) * sizeof *a);
+    a[(*n)++] = item;
+    return a;
+}
+
+/* Properties */
+static prop_t *find(props_t *ps, const char *name)
+{
+    for (size_t i = 0; i < ps->n; i++)
+        if (!strcmp(ps->p[i].name, name)) return &ps->p[i];
+    return NULL;
+}
+static void assign(prop_t *p, const void *value)
+{
+    if (p->type == T_STR) { free(p->str); p->str = strdup(*(const char *const *)value); }
+    else memcpy(&p->v, value, esize(p->type));
+}
+static prop_t *add_prop(props_t *ps, const char *name, int type)
+{
+    ps->p = realloc(ps->p, (ps->n + 1) * sizeof *ps->p);
+    prop_t *p = memset(&ps->p[ps->n++], 0, sizeof *ps->p);
+    p->name = strdup(name);
+    p->type = type;
+    return p;
+}
+static void free_props(props_t *ps)
+{
+    for (size_t i = 0; i < ps->n; i++) { free(ps->p[i].name); free(ps->p[i].str); }
+    free(ps->p);
+}
+static int pcreate(void *h, int kind, const char *name, int type, const void *value)
+{
+    CHECK(h, kind);
+    if (find(h, name)) return E_ARG;
+    assign(add_prop(h, name, type), value);
+    return 0;
+}
+/* Finds a property; a type other than 0 must be the property's. */
+static int plook(void *h, int kind, const char *name, int type, prop_t **p)
+{
+    CHECK(h, kind);
+    if (!(*p = find(h, name))) return E_NOPROP;
+    return type && (*p)->type != type ? E_PROPTYPE : 0;
+}
+
+/* Files, groups and channels */
+static file_t *new_file(const char *path, int readOnly)
+{
+    file_t *f = track(calloc(1, sizeof *f), K_FILE);
+    f->path = strdup(path);
+    f->readOnly = readOnly;
+    return f;
+}
+static group_t *new_group(file_t *f)
+{
+    group_t *g = track(calloc(1, sizeof *g), K_GROUP);
+    f->g = append(f->g, &f->n, g);
+    return g;
+}
+static chan_t *new_chan(group_t *g, int type)
+{
+    chan_t *c = track(calloc(1, sizeof *c), K_CHAN);
+    c->type = type;
+    g->ch = append(g->ch, &g->n, c);
+    return c;
+}
+static void free_file(file_t *f)
+{
+    for (size_t i = 0; i < f->n; i++) {
+        group_t *g = f->g[i];
+        for (size_t j = 0; j < g->n; j++) {
+            untrack(g->ch[j]);
+            free_props(&g->ch[j]->props);
+            free(g->ch[j]->data);
+            free(g->ch[j]);
+        }
+        untrack(g);
+        free_props(&g->props);
+        free(g->ch);
+        free(g);
+    }
+    untrack(f);
+    free_props(&f->props);
+    free(f->g);
+    free(f->path);
+    free(f);
+}
+
+/* The plain file format: the magic line, then sizes as size_t, strings as size and bytes, values as
+ * their bytes: the file's properties and groups, each group's properties and channels, each channel's
+ * type, properties, count and values. */
+static void wsize(FILE *out, size_t n) { fwrite(&n, sizeof n, 1, out); }
+static void wstr(FILE *out, const char *s) { wsize(out, strlen(s)); fputs(s, out); }
+static void wprops(FILE *out, props_t *ps)
+{
+    wsize(out, ps->n);
+    for (size_t i = 0; i < ps->n; i++) {
+        prop_t *p = &ps->p[i];
+        wstr(out, p->name);
+        wsize(out, p->type);
+        if (p->type == T_STR) wstr(out, p->str);
+        else fwrite(&p->v, esize(p->type), 1, out);
+    }
+}
+
+static int failed;
+static void rbytes(FILE *in, void *p, size_t n) { if (!failed && fread(p, 1, n, in) != n) failed = 1; }
+static size_t rsize(FILE *in) { size_t n = 0; rbytes(in, &n, sizeof n); return n; }
+static char *rstr(FILE *in)
+{
+    size_t n = rsize(in);
+    char *s = calloc(1, failed ? 1 : n + 1);
+    rbytes(in, s, n);
+    return s;
+}
+static void rprops(FILE *in, props_t *ps)
+{
+    for (size_t i = 0, n = rsize(in); i < n && !failed; i++) {
+        char *name = rstr(in);
+        prop_t *p = add_prop(ps, name, (int)rsize(in));
+        free(name);
+        if (p->type == T_STR) p->str = rstr(in);
+        else rbytes(in, &p->v, esize(p->type));
+    }
+}
+
+int DDC_CreateFile(const char *filePath, const char *fileType, const char *name, const char *description,
+                   const char *title, const char *author, file_t **file)
+{
+    FILE *existing = fopen(filePath, "rb");
+    if (existing) { fclose(existing); return E_EXISTS; }
+    file_t *f = new_file(filePath, 0);
+    pcreate(f, K_FILE, "name", T_STR, &name);
+    pcreate(f, K_FILE, "description", T_STR, &description);
+    pcreate(f, K_FILE, "title", T_STR, &title);
+    pcreate(f, K_FILE, "author", T_STR, &author);
+    *file = f;
+    return 0;
+}
+
+int DDC_OpenFileEx(const char *filePath, const char *fileType, int readOnly, file_t **file)
+{
+    FILE *in = fopen(filePath, "rb");
+    if (!in) return E_NOFILE;
+    char magic[sizeof MAGIC] = "";
+    failed = 0;
+    rbytes(in, magic, sizeof MAGIC - 1);
+    failed |= strcmp(magic, MAGIC) != 0;
+    file_t *f = new_file(filePath, readOnly);
+    rprops(in, &f->props);
+    for (size_t i = 0, n = rsize(in); i < n && !failed; i++) {
+        group_t *g = new_group(f);
+        rprops(in, &g->props);
+        for (size_t j = 0, m = rsize(in); j < m && !failed; j++) {
+            chan_t *c = new_chan(g, (int)rsize(in));
+            rprops(in, &c->props);
+            c->count = rsize(in);
+            c->data = failed ? NULL : malloc(c->count * esize(c->type));
+            rbytes(in, c->data, c->count * esize(c->type));
+        }
+    }
+    fclose(in);
+    if (failed) { free_file(f); return E_STORAGE; }
+    *file = f;
+    return 0;
+}
+
+int DDC_SaveFile(file_t *f)
+{
+    CHECK(f, K_FILE);
+    if (f->readOnly) return E_READONLY;
+    FILE *out = fopen(f->path, "wb");
+    if (!out) return E_SAVE;
+    fputs(MAGIC, out);
+    wprops(out, &f->props);
+    wsize(out, f->n);
+    for (size_t i = 0; i < f->n; i++) {
+        group_t *g = f->g[i];
+        wprops(out, &g->props);
+        wsize(out, g->n);
+        for (size_t j = 0; j < g->n; j++) {
+            chan_t *c = g->ch[j];
+            wsize(out, c->type);
+            wprops(out, &c->props);
+            wsize(out, c->count);
+            fwrite(c->data, esize(c->type), c->count, out);
+        }
+    }
+    return fclose(out) ? E_SAVE : 0;
+}
+
+int DDC_CloseFile(file_t *f)
+{
+    CHECK(f, K_FILE);
+    free_file(f);
+    return 0;
+}
+
+int DDC_AddChannelGroup(file_t *f, const char *name, const char *description, group_t **channelGroup)
+{
+    CHECK(f, K_FILE);
+    group_t *g = new_group(f);
+    pcreate(g, K_GROUP, "name", T_STR, &name);
+    pcreate(g, K_GROUP, "description", T_STR, &description);
+    *channelGroup = g;
+    return 0;
+}
+
+int DDC_AddChannel(group_t *g, int dataType, const char *name, const char *description, const char *unitString,
+                   chan_t **channel)
+{
+    CHECK(g, K_GROUP);
+    for (size_t i = 0; i < g->n; i++) {
+        prop_t *other = find(&g->ch[i]->props, "name");
+        if (other && other->type == T_STR && !strcmp(other->str, name)) return E_DUPCHAN;
+    }
+    chan_t *c = new_chan(g, dataType);
+    pcreate(c, K_CHAN, "name", T_STR, &name);
+    pcreate(c, K_CHAN, "description", T_STR, &description);
+    pcreate(c, K_CHAN, "unit_string", T_STR, &unitString);
+    *channel = c;
+    return 0;
+}
+
+int DDC_GetNumChannelGroups(file_t *f, unsigned *numChannelGroups)
+{
+    CHECK(f, K_FILE);
+    *numChannelGroups = (unsigned)f->n;
+    return 0;
+}
+
+int DDC_GetChannelGroups(file_t *f, group_t **channelGroupsBuf, size_t numChannelGroups)
+{
+    CHECK(f, K_FILE);
+    for (size_t i = 0; i < numChannelGroups && i < f->n; i++) channelGroupsBuf[i] = f->g[i];
+    return 0;
+}
+
+int DDC_GetNumChannels(group_t *g, unsigned *numChannels)
+{
+    CHECK(g, K_GROUP);
+    *numChannels = (unsigned)g->n;
+    return 0;
+}
+
+int DDC_GetChannels(group_t *g, chan_t **channelsBuf, size_t numChannels)
+{
+    CHECK(g, K_GROUP);
+    for (size_t i = 0; i < numChannels && i < g->n; i++) channelsBuf[i] = g->ch[i];
+    return 0;
+}
+
+int DDC_GetDataType(chan_t *c, int *dataType)
+{
+    CHECK(c, K_CHAN);
+    *dataType = c->type;
+    return 0;
+}
