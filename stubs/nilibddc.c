@@ -318,3 +318,66 @@ int DDC_GetDataType(chan_t *c, int *dataType)
     *dataType = c->type;
     return 0;
 }
+
+/* Channel values */
+#define TS_IN unsigned *y, unsigned *mo, unsigned *d, unsigned *h, unsigned *mi, unsigned *s, double *ms
+#define TS_ARGS y, mo, d, h, mi, s, ms
+#define APPEND ((size_t)-1)
+#define SET ((size_t)-2)
+static void ts_out(const ts_t *t, size_t i, TS_IN, unsigned *weekDay)
+{
+    static const unsigned shift[] = { 0, 3, 2, 5, 0, 3, 5, 1, 4, 6, 2, 4 };
+    unsigned year = t->y - (t->mo < 3);
+    y[i] = t->y; mo[i] = t->mo; d[i] = t->d; h[i] = t->h; mi[i] = t->mi; s[i] = t->s; ms[i] = t->ms;
+    weekDay[i] = t->mo >= 1 && t->mo <= 12 ? (year + year / 4 - year / 100 + year / 400 + shift[t->mo - 1] + t->d) % 7 : 0;
+}
+/* Checks the channel and finds where n values go or come from: at the end for APPEND, in place of all
+ * values for SET, else the values held from index at on. */
+static int place(chan_t *c, int timestamps, size_t at, size_t n, unsigned char **values)
+{
+    CHECK(c, K_CHAN);
+    if (c->type == T_STR) return E_TYPE;
+    if ((c->type == T_TS) != timestamps) return E_CHANTYPE;
+    if (at == SET) c->count = 0;
+    if (at >= SET) at = c->count;
+    else if (at + n > c->count) return E_ARG;
+    size_t size = esize(c->type);
+    if (at + n > c->count) { c->data = realloc(c->data, (at + n) * size); c->count = at + n; }
+    *values = c->data + at * size;
+    return 0;
+}
+static int put(chan_t *c, size_t at, const void *values, size_t n)
+{
+    unsigned char *to;
+    int r = place(c, 0, at, n, &to);
+    if (!r) memcpy(to, values, n * esize(c->type));
+    return r;
+}
+static int put_ts(chan_t *c, size_t at, TS_IN, size_t n)
+{
+    unsigned char *to;
+    int r = place(c, 1, at, n, &to);
+    for (size_t i = 0; !r && i < n; i++) ((ts_t *)to)[i] = (ts_t){ y[i], mo[i], d[i], h[i], mi[i], s[i], ms[i] };
+    return r;
+}
+
+int DDC_AppendDataValues(chan_t *c, const void *values, size_t n) { return put(c, APPEND, values, n); }
+int DDC_SetDataValues(chan_t *c, const void *values, size_t n) { return put(c, SET, values, n); }
+int DDC_ReplaceDataValues(chan_t *c, size_t at, const void *values, size_t n) { return put(c, at, values, n); }
+int DDC_GetDataValues(chan_t *c, size_t at, size_t n, void *values)
+{
+    unsigned char *from;
+    int r = place(c, 0, at, n, &from);
+    if (!r) memcpy(values, from, n * esize(c->type));
+    return r;
+}
+int DDC_AppendDataValuesTimestampComponents(chan_t *c, TS_IN, size_t n) { return put_ts(c, APPEND, TS_ARGS, n); }
+int DDC_SetDataValuesTimestampComponents(chan_t *c, TS_IN, size_t n) { return put_ts(c, SET, TS_ARGS, n); }
+int DDC_ReplaceDataValuesTimestampComponents(chan_t *c, size_t at, TS_IN, size_t n) { return put_ts(c, at, TS_ARGS, n); }
+int DDC_GetDataValuesTimestampComponents(chan_t *c, size_t at, size_t n, TS_IN, unsigned *weekDay)
+{
+    unsigned char *from;
+    int r = place(c, 1, at, n, &from);
+    for (size_t i = 0; !r && i < n; i++) ts_out((ts_t *)from + i, i, TS_ARGS, weekDay);
+    return r;
+}
