@@ -320,15 +320,15 @@ int DDC_GetDataType(chan_t *c, int *dataType)
 }
 
 /* Channel values */
-#define TS_IN unsigned *y, unsigned *mo, unsigned *d, unsigned *h, unsigned *mi, unsigned *s, double *ms
-#define TS_ARGS y, mo, d, h, mi, s, ms
+#define TS_IN unsigned *y, unsigned *mo, unsigned *d, unsigned *hh, unsigned *mi, unsigned *s, double *ms
+#define TS_ARGS y, mo, d, hh, mi, s, ms
 #define APPEND ((size_t)-1)
 #define SET ((size_t)-2)
 static void ts_out(const ts_t *t, size_t i, TS_IN, unsigned *weekDay)
 {
     static const unsigned shift[] = { 0, 3, 2, 5, 0, 3, 5, 1, 4, 6, 2, 4 };
     unsigned year = t->y - (t->mo < 3);
-    y[i] = t->y; mo[i] = t->mo; d[i] = t->d; h[i] = t->h; mi[i] = t->mi; s[i] = t->s; ms[i] = t->ms;
+    y[i] = t->y; mo[i] = t->mo; d[i] = t->d; hh[i] = t->h; mi[i] = t->mi; s[i] = t->s; ms[i] = t->ms;
     weekDay[i] = t->mo >= 1 && t->mo <= 12 ? (year + year / 4 - year / 100 + year / 400 + shift[t->mo - 1] + t->d) % 7 : 0;
 }
 /* Checks the channel and finds where n values go or come from: at the end for APPEND, in place of all
@@ -357,7 +357,7 @@ static int put_ts(chan_t *c, size_t at, TS_IN, size_t n)
 {
     unsigned char *to;
     int r = place(c, 1, at, n, &to);
-    for (size_t i = 0; !r && i < n; i++) ((ts_t *)to)[i] = (ts_t){ y[i], mo[i], d[i], h[i], mi[i], s[i], ms[i] };
+    for (size_t i = 0; !r && i < n; i++) ((ts_t *)to)[i] = (ts_t){ y[i], mo[i], d[i], hh[i], mi[i], s[i], ms[i] };
     return r;
 }
 
@@ -381,3 +381,93 @@ int DDC_GetDataValuesTimestampComponents(chan_t *c, size_t at, size_t n, TS_IN, 
     for (size_t i = 0; !r && i < n; i++) ts_out((ts_t *)from + i, i, TS_ARGS, weekDay);
     return r;
 }
+
+/* Properties of files, groups and channels: one set of functions for each level */
+static int pset(void *h, int kind, const char *name, int type, const void *value)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, type, &p);
+    if (!r) assign(p, value);
+    return r;
+}
+static int pget(void *h, int kind, const char *name, void *value, size_t size)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, 0, &p);
+    if (r) return r;
+    if (p->type == T_STR || p->type == T_TS) return E_PROPTYPE;
+    if (size < esize(p->type)) return E_ARG;
+    memcpy(value, &p->v, esize(p->type));
+    return 0;
+}
+static int pstring(void *h, int kind, const char *name, char *value, size_t size)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, T_STR, &p);
+    if (r) return r;
+    if (size <= strlen(p->str)) return E_ARG;
+    strcpy(value, p->str);
+    return 0;
+}
+static int plength(void *h, int kind, const char *name, unsigned *length)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, T_STR, &p);
+    if (!r) *length = (unsigned)strlen(p->str);
+    return r;
+}
+static int ptime(void *h, int kind, const char *name, TS_IN, unsigned *weekDay)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, T_TS, &p);
+    if (!r) ts_out(&p->v.ts, 0, TS_ARGS, weekDay);
+    return r;
+}
+static int ptype(void *h, int kind, const char *name, int *type)
+{
+    prop_t *p;
+    int r = plook(h, kind, name, 0, &p);
+    if (!r) *type = p->type;
+    return r;
+}
+static int pcount(void *h, int kind, unsigned *n)
+{
+    CHECK(h, kind);
+    *n = (unsigned)((props_t *)h)->n;
+    return 0;
+}
+static int pname(void *h, int kind, size_t index, char *name, size_t *length, size_t size)
+{
+    CHECK(h, kind);
+    props_t *ps = h;
+    if (index >= ps->n) return E_ARG;
+    if (length) *length = strlen(ps->p[index].name);
+    else if (size <= strlen(ps->p[index].name)) return E_ARG;
+    else strcpy(name, ps->p[index].name);
+    return 0;
+}
+
+#define TYPED(L, K, N, CT, T) \
+    int DDC_Create##L##Property##N(void *h, const char *p, CT v) { return pcreate(h, K, p, T, &v); } \
+    int DDC_Set##L##Property##N(void *h, const char *p, CT v) { return pset(h, K, p, T, &v); }
+#define TS_VALUE unsigned y, unsigned mo, unsigned d, unsigned hh, unsigned mi, unsigned s, double ms
+#define LEVEL(L, K) \
+    TYPED(L, K, String, const char *, T_STR) TYPED(L, K, Double, double, T_F64) TYPED(L, K, Float, float, T_F32) \
+    TYPED(L, K, Int16, short, T_I16) TYPED(L, K, Int32, int, T_I32) TYPED(L, K, UInt8, unsigned char, T_U8) \
+    int DDC_Create##L##PropertyTimestampComponents(void *h, const char *p, TS_VALUE) \
+    { ts_t t = { y, mo, d, hh, mi, s, ms }; return pcreate(h, K, p, T_TS, &t); } \
+    int DDC_Set##L##PropertyTimestampComponents(void *h, const char *p, TS_VALUE) \
+    { ts_t t = { y, mo, d, hh, mi, s, ms }; return pset(h, K, p, T_TS, &t); } \
+    int DDC_Get##L##Property(void *h, const char *p, void *v, size_t n) { return pget(h, K, p, v, n); } \
+    int DDC_Get##L##PropertyString(void *h, const char *p, char *v, size_t n) { return pstring(h, K, p, v, n); } \
+    int DDC_Get##L##StringPropertyLength(void *h, const char *p, unsigned *n) { return plength(h, K, p, n); } \
+    int DDC_Get##L##PropertyTimestampComponents(void *h, const char *p, TS_IN, unsigned *w) \
+    { return ptime(h, K, p, TS_ARGS, w); } \
+    int DDC_Get##L##PropertyType(void *h, const char *p, int *t) { return ptype(h, K, p, t); } \
+    int DDC_GetNum##L##Properties(void *h, unsigned *n) { return pcount(h, K, n); } \
+    int DDC_Get##L##PropertyNameLengthFromIndex(void *h, size_t i, size_t *n) { return pname(h, K, i, NULL, n, 0); } \
+    int DDC_Get##L##PropertyNameFromIndex(void *h, size_t i, char *v, size_t n) { return pname(h, K, i, v, NULL, n); }
+
+LEVEL(File, K_FILE)
+LEVEL(ChannelGroup, K_GROUP)
+LEVEL(Channel, K_CHAN)

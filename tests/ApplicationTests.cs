@@ -43,7 +43,7 @@ namespace NI_DDC_NET_DLL.Tests
         }
 
         [Fact]
-        public unsafe void CreatedFileReopensWithItsGroupsChannelsAndValues()
+        public unsafe void SavedFileReopensWithAllItHolds()
         {
             string path = this.NewPath();
             NI_DDCFile file = NewFile(path);
@@ -54,6 +54,8 @@ namespace NI_DDC_NET_DLL.Tests
                 first.AddChannel(NI_DDCDatatype.DDC_DataTypeFloat64, "voltage", "volts", "V").AppendRange(p, 2);
             }
             first.AddChannel(NI_DDCDatatype.DDC_DataTypeInt16, "count", "counts", "");
+            file.CreateProperty("gain", (short)3);
+            first.Channels[0].CreateProperty("taken", new DateTime(2026, 5, 4, 3, 2, 1));
             NI_DDCChannelGroup second = file.AddChannelGroup("second", "group two");
             second.AddChannel(NI_DDCDatatype.DDC_DataTypeTimestamp, "time", "times", "");
             Assert.Equal(new[] { first, second }, file.ChannelGroups);
@@ -66,6 +68,9 @@ namespace NI_DDC_NET_DLL.Tests
             Assert.Equal(new[] { NI_DDCDatatype.DDC_DataTypeFloat64, NI_DDCDatatype.DDC_DataTypeInt16, NI_DDCDatatype.DDC_DataTypeTimestamp },
                 reopened.ChannelGroups.SelectMany(g => g.Channels).Select(c => c.GetDataType()));
             Assert.Equal(volts, reopened.ChannelGroups[0].Channels[0].GetValues(0, 2));
+            Assert.Equal((short)3, reopened.GetProperty("gain"));
+            Assert.Equal("group one", reopened.ChannelGroups[0].GetProperty("description"));
+            Assert.Equal(new DateTime(2026, 5, 4, 3, 2, 1), reopened.ChannelGroups[0].Channels[0].GetProperty("taken"));
             reopened.Close();
         }
 
@@ -198,6 +203,56 @@ namespace NI_DDC_NET_DLL.Tests
             Assert.Null(text.GetValues(0, 1));
             Assert.Null(text.GetValue(0));
             ThrowsText(DDCError.DDC_InvalidDataType, () => text.AppendValue(value));
+        }
+    
+        [Fact]
+        public void PropertiesOfEveryTypeOnEachLevel()
+        {
+            NI_DDCFile file = NewFile(this.NewPath());
+            NI_DDCChannelGroup group = file.AddChannelGroup("group", "its group");
+            NI_DDCChannel channel = group.AddChannel(NI_DDCDatatype.DDC_DataTypeFloat64, "channel", "its channel", "V");
+            object[] values = { "text", 1.25, 2.5f, (short)-3, 70000, (byte)200, new DateTime(2026, 1, 2, 3, 4, 5, 6) };
+            object[] changed = { "other", -1.0, 0.5f, (short)4, -5, (byte)6, new DateTime(2027, 6, 7, 8, 9, 10, 11) };
+            foreach (NI_DDCProperties level in new NI_DDCProperties[] { file, group, channel })
+            {
+                for (int i = 0; i < values.Length; i++)
+                {
+                    level.CreateProperty("p" + i, values[i]);
+                    Assert.Equal(values[i], level.GetProperty("p" + i));
+                    level.SetProperty("p" + i, changed[i]);
+                    Assert.Equal(changed[i], level.GetProperty("p" + i));
+                }
+            }
+            string[] created = Enumerable.Range(0, values.Length).Select(i => "p" + i).ToArray();
+            Assert.Equal(new[] { "name", "description", "title", "author" }.Concat(created), file.GetPropertyNames());
+            Assert.Equal(new[] { "name", "description" }.Concat(created), group.GetPropertyNames());
+            Assert.Equal(new[] { "name", "description", "unit_string" }.Concat(created), channel.GetPropertyNames());
+            Assert.Equal("V", channel.GetProperty("unit_string"));
+        }
+
+        [Fact]
+        public void TimestampPropertiesKeepWholeMillisecondsAndTheLastComponents()
+        {
+            NI_DDCFile file = NewFile(this.NewPath());
+            file.CreateProperty("when", new DateTime(2020, 1, 1));
+            Assert.Equal(2020u, NI_DDC.GetLastYear());
+            file.SetProperty("when", new DateTime(2026, 12, 13, 14, 15, 16, 789).AddTicks(1234));
+            Assert.Equal(new DateTime(2026, 12, 13, 14, 15, 16, 789), file.GetProperty("when"));
+            Assert.Equal(new object[] { 2026u, 12u, 13u, 14u, 15u, 16u, 789.0 },
+                new object[] { NI_DDC.GetLastYear(), NI_DDC.GetLastMonth(), NI_DDC.GetLastDay(), NI_DDC.GetLastHour(), NI_DDC.GetLastMinute(), NI_DDC.GetLastSecond(), NI_DDC.GetLastMilliSecond() });
+        }
+
+        [Fact]
+        public void PropertyErrorsThrowTheLibraryText()
+        {
+            NI_DDCChannelGroup group = NewFile(this.NewPath()).AddChannelGroup("group", "");
+            group.CreateProperty("gain", 2.0);
+            ThrowsText(DDCError.DDC_ArgumentInvalid, () => group.CreateProperty("gain", 3.0));
+            Assert.Equal(2.0, group.GetProperty("gain"));
+            Assert.Equal(" The property passed to the library does not exist.", Assert.Throws<Exception>(() => group.SetProperty("missing", 1.0)).Message);
+            ThrowsText(DDCError.DDC_PropertyNotFound, () => group.GetProperty("missing"));
+            ThrowsText(DDCError.DDC_PropertyTypeMismatch, () => group.SetProperty("gain", 1));
+            ThrowsText(DDCError.DDC_InvalidDataTypePassed, () => group.CreateProperty("count", 1L));
         }
     }
 }
