@@ -91,7 +91,7 @@ namespace NI_DDC_NET_DLL
                         uint year, month, day, hour, minute, second, weekDay;
                         double milliSecond;
                         Module1.CheckDDCErrorCode(this.DDCGetPropertyTimestampComponents(property, &year, &month, &day, &hour, &minute, &second, &milliSecond, &weekDay));
-                        return new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second).AddMilliseconds(milliSecond);
+                        return ToDateTime(year, month, day, hour, minute, second, milliSecond);
                     case DDCDataType.DDC_DataTypeFloat64:
                         return this.GetPropertyValue<double>(property);
                     case DDCDataType.DDC_DataTypeFloat32:
@@ -109,6 +109,14 @@ namespace NI_DDC_NET_DLL
             {
                 Module1.FreeAnsi(AIText);
             }
+        }
+
+        /// <summary>
+        /// The DateTime of a timestamp's components, with its milliseconds.
+        /// </summary>
+        internal static DateTime ToDateTime(uint year, uint month, uint day, uint hour, uint minute, uint second, double milliSecond)
+        {
+            return new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second).AddMilliseconds(milliSecond);
         }
 
         private unsafe T GetPropertyValue<T>(sbyte* property) where T : unmanaged

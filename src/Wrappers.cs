@@ -165,7 +165,7 @@ namespace NI_DDC_NET_DLL
                 DateTime[] timestamps = (DateTime[])ARValues;
                 for (int i = 0; i < AICount; i++)
                 {
-                    timestamps[AIArrayIndex + i] = new DateTime((int)year[i], (int)month[i], (int)day[i], (int)hour[i], (int)minute[i], (int)second[i]).AddMilliseconds(milliSecond[i]);
+                    timestamps[AIArrayIndex + i] = ToDateTime(year[i], month[i], day[i], hour[i], minute[i], second[i], milliSecond[i]);
                 }
                 return;
             }
