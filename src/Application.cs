@@ -379,9 +379,7 @@ namespace NI_DDC_NET_DLL
         }
         public void BufferValue(ref byte AINewValue)
         {
-            // The byte is widened to Int32 before conversion, so each buffered byte adds four
-            // bytes to the buffer, not one.
-            this.m_lbValueBuffer.AddRange(BitConverter.GetBytes((Int32)AINewValue));
+            this.m_lbValueBuffer.Add(AINewValue);
             this.m_BufferLevel++;
         }
         public void BufferValue(ref double AINewValue)
@@ -699,7 +697,7 @@ namespace NI_DDC_NET_DLL
                 case DDCError.DDC_FileAccessDenied:
                     return "File access denied.";
                 case DDCError.DDC_FileAlreadyOpen:
-                    break;
+                    return "The file passed to the library is already open.";
                 case DDCError.DDC_InvalidDataType:
                     return " The current implementation does not support this data type.";
                 case DDCError.DDC_DuplicateChannel:

@@ -184,7 +184,7 @@ namespace NI_DDC_NET_DLL.Tests
             channel.BufferValue(ref b);
             channel.BufferValue(ref d);
             channel.BufferValue(ref f);
-            Assert.Equal(22u, channel.GetBufferLevel());
+            Assert.Equal(19u, channel.GetBufferLevel());
             Assert.Empty(channel.GetValues(0, 0));
         }
 
