@@ -1,9 +1,4 @@
 using System;
-using System.IO;
-using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
-using NI_DDC_NET_DLL;
-using System.Text;
 using System.Collections.Generic;
 
 namespace NI_DDC_NET_DLL
@@ -656,7 +651,7 @@ namespace NI_DDC_NET_DLL
         /// <summary>
         /// Releases the file only on an explicit Dispose; with disposing false nothing is done.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {

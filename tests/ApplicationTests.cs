@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using NI_DDC_NET_DLL;
 using Xunit;
 
 namespace NI_DDC_NET_DLL.Tests
