@@ -613,15 +613,9 @@ namespace NI_DDC_NET_DLL
         /// </summary>
         public unsafe void Close()
         {
-            try
-            {
-                this.m_bOpen = false;
-                this.m_channelGroups = new List<NI_DDCChannelGroup>();
-                Module1.CheckDDCErrorCode(Module1.DDC_CloseFile(this.m_Handle));
-            }
-            finally
-            {
-            }
+            this.m_bOpen = false;
+            this.m_channelGroups = new List<NI_DDCChannelGroup>();
+            Module1.CheckDDCErrorCode(Module1.DDC_CloseFile(this.m_Handle));
         }
 
         /// <summary>
@@ -629,13 +623,7 @@ namespace NI_DDC_NET_DLL
         /// </summary>
         public unsafe void Write()
         {
-            try
-            {
-                Module1.CheckDDCErrorCode(Module1.DDC_SaveFile(this.m_Handle));
-            }
-            finally
-            {
-            }
+            Module1.CheckDDCErrorCode(Module1.DDC_SaveFile(this.m_Handle));
         }
         /// <summary>
         /// Returns the live list; after Close it is a new empty list, so references taken before
