@@ -18,7 +18,7 @@ namespace NI_DDC_NET_DLL
         /// <summary>
         /// Sets an existing timestamp property from a DateTime. Milliseconds come only from
         /// DateTime.Millisecond, so sub-millisecond ticks are dropped: 12:00:00.1234567 is passed
-        /// as 0.123 seconds' worth of 123 milliseconds.
+        /// as 123 milliseconds.
         /// </summary>
         protected unsafe int DDCSetPropertyTimestamp(sbyte* property, DateTime AITimestamp)
         {
@@ -329,8 +329,8 @@ namespace NI_DDC_NET_DLL
             {
                 // The array is passed as an object by reference, so the overload fills the same
                 // array that is returned.
-                object types = returnArray;
-                this.GetValues(ref types, AIStartIndex, 0, AICount);
+                object values = returnArray;
+                this.GetValues(ref values, AIStartIndex, 0, AICount);
             }
             return returnArray;
         }
